@@ -39,6 +39,7 @@ namespace UnityEngine
         public GameObject gameObject => this;
         public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
         public void SetActive(bool value) => activeSelf = value;
+        public void SendMessage(string methodName, object value) { foreach (var c in components.ToList()) Engine.Call(c, methodName, value); }
 
         public T AddComponent<T>() where T : Component, new()
         {
@@ -118,6 +119,7 @@ namespace UnityEngine
         public Vector3 eulerAngles => rotation.eulerAngles;
         public Vector3 forward => rotation * Vector3.forward;
         public Vector3 up => rotation * Vector3.up;
+        public int childCount => children.Count;
         internal Transform root => parent == null ? this : parent.root;
 
         public Transform GetChild(int index) => children[index];
