@@ -30,6 +30,8 @@ public class LevelManager : MonoBehaviour {
         player = FindObjectOfType<ThidPersonExampleController>();
         setinitial();
         yield return new WaitForSeconds(0.5f);
+        // By now Update has set the level's description text.
+        StartCoroutine(delaydescription(description.text));
         rabbits = GameObject.FindGameObjectsWithTag("rabbit");
         duck = GameObject.FindGameObjectsWithTag("duck");
         stag = GameObject.FindGameObjectsWithTag("stag");
@@ -74,7 +76,7 @@ void setinitial(){
     {
         if(levelno==1)
         {
-            if(type=="rabbit")
+            if(type=="rabbit" && rabbitdead<3)
             {
             enemyskilled++;
             }
@@ -88,7 +90,7 @@ void setinitial(){
                 }
 
         } else if(levelno==3){
-      if(type=="rabbit"&&rabbitdead<3 || type=="boar" && boardead<3)
+      if(type=="rabbit"&&rabbitdead<2 || type=="boar" && boardead<3)
       {
                     enemyskilled++;
       }
@@ -238,7 +240,7 @@ void setinitial(){
             levelonce=true;
         }
          guimanager.instanse.setobjtext(2,0,3,0,0);
-         description.text="3 ducks \n3 boars";
+         description.text="2 rabbits \n3 boars";
         if(enemyskilled==5 && player.hungerslider.value>=0.95f)
         {guimanager.instanse.setObjective(2,objectiveDisabled[2]);
                    guimanager.instanse.levelcomplete();
@@ -292,7 +294,7 @@ void setinitial(){
                    guimanager.instanse.levelcomplete();
            if(PlayerPrefs.GetInt("levelno")<6)
            PlayerPrefs.SetInt("levelno",6);
-           levelno=5;
+           levelno=6;
          once=false;
         }
          else if(enemyskilled==7 && lastonce==false){

@@ -20,7 +20,7 @@ public class attackers : MonoBehaviour {
 
     Animator anim;
 
-    bool reset;
+    bool reset = true;
 
     bool once;
     bool once1;
@@ -183,6 +183,18 @@ void Start () {
 
             FindObjectOfType<LevelManager>().stagdead++;
 
+        }
+        else if (tag == "rabbit")
+        {
+            FindObjectOfType<LevelManager>().rabbitdead++;
+        }
+        else if (tag == "duck")
+        {
+            FindObjectOfType<LevelManager>().duckdead++;
+        }
+        else if (tag == "chicken")
+        {
+            FindObjectOfType<LevelManager>().chickendead++;
         }
       
         GetComponent<NavMeshAgent>().enabled = false;

@@ -90,7 +90,8 @@ public class guimanager : MonoBehaviour {
         
         gameplaypanel.SetActive(false);
         // Invoke uses scaled time. timeScale is still 1 here, so play continues for 3 seconds
-        // before the panel appears.
+        // before the panel appears. This runs on every physics step, so only one is queued.
+        if (!IsInvoking("gamestop"))
         Invoke("gamestop", 3f);
         
     }
@@ -247,10 +248,7 @@ public class guimanager : MonoBehaviour {
         Time.timeScale = 0;
         gameplaypanel.SetActive(false);
         // Level 6 is the last, so its completion screen has no next button.
-        if(LevelManager.levelno == 6)
-        {
-            companel.transform.FindChild("next").gameObject.SetActive(false);
-        }
+        companel.transform.FindChild("next").gameObject.SetActive(LevelManager.levelno != 6);
         companel.SetActive(true);
 
         
@@ -273,7 +271,7 @@ public class guimanager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Play picks the scene from the incremented number.
+    /// Play picks the scene from the number that the level's completion already moved on.
     /// </summary>
     public void loadnextlevel()
     {
@@ -283,8 +281,6 @@ public class guimanager : MonoBehaviour {
 
 
         int temp = LevelManager.levelno;
-
-        temp++;
 
         LevelManager.levelno = temp;
 
