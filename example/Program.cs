@@ -16,7 +16,11 @@ public static class Program
     {
         Load();
         string line;
-        while (!Engine.quit && (line = Console.ReadLine()) != null) Execute(line);
+        while (!Engine.quit && (line = Console.ReadLine()) != null)
+        {
+            try { Execute(line); }
+            catch (Exception e) { Console.WriteLine($"cannot run \"{line}\": {e.GetBaseException().Message}"); }
+        }
     }
 
     public static void Load()
