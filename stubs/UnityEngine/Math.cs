@@ -62,7 +62,6 @@ namespace UnityEngine
             Degrees(MathF.Atan2(2 * (q.X * q.Y + q.W * q.Z), 1 - 2 * (q.X * q.X + q.Z * q.Z))));
 
         static float Degrees(float radians) => (radians / Rad + 360) % 360;
-        public override string ToString() => eulerAngles.ToString();
     }
 
     public static class Mathf
