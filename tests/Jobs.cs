@@ -133,6 +133,7 @@ public class Jobs : Game
         Do("wait 0.1");
         Assert.True(Level.lastobj.activeSelf);
         Eat(20);
+        Assert.Equal(0, Level.lastobj.GetComponent<Text>().alpha);
         Assert.True(Gui.companel.activeSelf);
         Assert.True(Obj("next").activeSelf);
         Assert.Equal(0, Time.timeScale);
@@ -197,10 +198,11 @@ public class Jobs : Game
     {
         PlayLevel(1);
         SmoothFollow follow = Obj("Main Camera").GetComponent<SmoothFollow>();
-        Do("axis Horizontalt 1", "wait 1");
+        Do("axis Horizontalt 1", "axis Verticalt 1", "wait 1");
         Assert.False(follow.resetcord);
         Assert.InRange(follow.transform.eulerAngles.y, 5, 15);
-        Do("axis Horizontalt 0", "call eagle Upyes", "axis Vertical 1", "wait 2.5");
+        Assert.Equal(2.5f, follow.height, 2);
+        Do("axis Horizontalt 0", "axis Verticalt 0", "call eagle Upyes", "axis Vertical 1", "wait 2.5");
         Assert.False(follow.resetcord);
         Do("wait 8");
         Assert.True(follow.resetcord);
