@@ -48,7 +48,7 @@ public static class Program
                 Engine.Frame(guiButton: rest);
                 return;
             case "print" when w.Length > 1:
-                Print(Engine.Any(rest) ?? Engine.Any(w[1]));
+                Print(Engine.Any(rest));
                 return;
             case "call" when w.Length >= 3 && target != null:
                 foreach (Component c in target.GetComponents<Component>())
@@ -68,7 +68,7 @@ public static class Program
                 return;
             case "call":
             case "send":
-                Console.WriteLine("no object " + (w.Length > 1 ? w[1] : "given") + (w.Length == 4 && w[0] == "send" ? " or " + w[3] : ""));
+                Console.WriteLine("no such object: " + line);
                 return;
         }
         Console.WriteLine("unknown command: " + line);
