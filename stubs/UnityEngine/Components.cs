@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine's built-in components and assets that the game's scripts use:
 // camera, colliders, character controller, rigidbody, animator, audio, materials, the UI widgets
 // and the navigation agent. Nothing is drawn or heard; each keeps the state that the scripts set.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
