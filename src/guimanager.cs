@@ -280,12 +280,8 @@ public class guimanager : MonoBehaviour {
 
 
 
-        int temp = LevelManager.levelno;
-
-        LevelManager.levelno = temp;
-
         print(LevelManager.levelno);
-        Play(temp);
+        Play(LevelManager.levelno);
         
 
     }
