@@ -395,7 +395,7 @@ public class guimanager : MonoBehaviour {
     public void setobjtext(int rabbit,int duck,int boar,int chicken,int stag)
     {
 
-        LevelManager temp = FindObjectOfType<LevelManager>();
+        LevelManager levelmanager = FindObjectOfType<LevelManager>();
 
 
         // Each entry shows target minus kills, e.g. 5 rabbits with 2 dead shows 3. Types with a
@@ -403,19 +403,19 @@ public class guimanager : MonoBehaviour {
         remainingkills.text = null;
 
         if(rabbit > 0)
-        remainingkills.text = "  Rabbits:\t"+(rabbit - temp.rabbitdead)+"";
+        remainingkills.text = "  Rabbits:\t"+(rabbit - levelmanager.rabbitdead);
 
         if (duck > 0)
-            remainingkills.text += "\t  Ducks:\t" + (duck - temp.duckdead) + "";
+            remainingkills.text += "\t  Ducks:\t" + (duck - levelmanager.duckdead);
 
         if (boar > 0)
-            remainingkills.text += "\t  Boars:\t" + (boar - temp.boardead) + "";
+            remainingkills.text += "\t  Boars:\t" + (boar - levelmanager.boardead);
 
         if (chicken > 0)
-            remainingkills.text += "\t  Chicken:\t" + (chicken - temp.chickendead) + "";
+            remainingkills.text += "\t  Chicken:\t" + (chicken - levelmanager.chickendead);
 
         if (stag > 0)
-            remainingkills.text += "\t  Stags:\t" + (stag - temp.stagdead) + "";
+            remainingkills.text += "\t  Stags:\t" + (stag - levelmanager.stagdead);
     }
 
 
