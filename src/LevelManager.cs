@@ -46,7 +46,7 @@ public class LevelManager : MonoBehaviour {
 
     public void setobj() {
         guimanager.instanse.loadingscreen.SetActive(false);
-        guimanager.instanse.gameplaypanel = GameObject.Find("gameplay canvas").gameObject;
+        guimanager.instanse.gameplaypanel = GameObject.Find("gameplay canvas");
     }
 void setinitial(){
         // Shows the objective sprite for the current level in slot 0, using index levelno - 1. A
