@@ -23,7 +23,7 @@ public class attackers : MonoBehaviour {
     bool reset = true;
 
     bool once;
-    bool once1;
+    bool strikeready;
     public Image bar;
 
     public GameObject[] destinations = new GameObject[5];
@@ -88,15 +88,15 @@ void Start () {
 
     void attack()
     {
-        // once1 allows one strike per attack press. It re-arms only after isattack goes false.
-        if (Vector3.Distance(player.transform.position, transform.position) < 4 && FindObjectOfType<ThidPersonExampleController>().isattack && once1)
+        // strikeready allows one strike per attack press. It re-arms only after isattack goes false.
+        if (Vector3.Distance(player.transform.position, transform.position) < 4 && FindObjectOfType<ThidPersonExampleController>().isattack && strikeready)
         {
             attackerhealth -= 20;
-            once1 = false;
+            strikeready = false;
         }
         else if(!FindObjectOfType<ThidPersonExampleController>().isattack)
         {
-            once1 = true;
+            strikeready = true;
         }
         // The player must be within 4 units and less than 3 units above. once blocks further
         // damage until attackdelay clears it 2 seconds later.
