@@ -7,7 +7,7 @@ using Xunit;
 public class Jobs : Game
 {
     [Fact]
-    public void J1_splash_then_main_menu()
+    public void splash_then_main_menu()
     {
         Do("wait 2.1");
         Assert.Equal("menu", SceneManager.GetActiveScene().name);
@@ -20,7 +20,7 @@ public class Jobs : Game
     }
 
     [Fact]
-    public void J2_sound_off_is_saved_and_mutes_every_game_sound()
+    public void sound_off_is_saved_and_mutes_every_game_sound()
     {
         Do("call GUI setting");
         Assert.True(Gui.settingpanel.activeSelf);
@@ -38,7 +38,7 @@ public class Jobs : Game
     }
 
     [Fact]
-    public void J3_level_selection_pages_seasons_and_back()
+    public void level_selection_pages_seasons_and_back()
     {
         Do("wait 2.1", "call GUI levelselection");
         Assert.True(Gui.levelpanel.activeSelf);
@@ -58,7 +58,7 @@ public class Jobs : Game
     }
 
     [Fact]
-    public void J4_play_level_3()
+    public void play_level_3()
     {
         Do("wait 2.1", "call GUI Play 3");
         Assert.True(Gui.loadingscreen.activeSelf);
@@ -75,7 +75,7 @@ public class Jobs : Game
     }
 
     [Fact]
-    public void J5_climb_to_maxheight_then_descend_and_land()
+    public void climb_to_maxheight_then_descend_and_land()
     {
         PlayLevel(1);
         Do("call eagle Upyes", "axis Vertical 1", "wait 12");
@@ -89,7 +89,7 @@ public class Jobs : Game
     }
 
     [Fact]
-    public void J6_hunt_a_rabbit_that_fights_back()
+    public void hunt_a_rabbit_that_fights_back()
     {
         PlayLevel(1);
         Hunt("rabbit 1");
@@ -102,7 +102,7 @@ public class Jobs : Game
     }
 
     [Fact]
-    public void J7_grab_carry_drop_and_nest_buttons()
+    public void grab_carry_drop_and_nest_buttons()
     {
         PlayLevel(1);
         Do("call eagle grab", "call eagle Upyes", "wait 1");
@@ -125,7 +125,7 @@ public class Jobs : Game
     }
 
     [Fact]
-    public void J8_complete_level_1_and_play_the_next()
+    public void complete_level_1_and_play_the_next()
     {
         PlayLevel(1);
         foreach (string rabbit in new[] { "rabbit 1", "rabbit 2", "rabbit 3" }) Hunt(rabbit);
@@ -144,7 +144,7 @@ public class Jobs : Game
     }
 
     [Fact]
-    public void J9_death_shows_game_over_once_and_restart_plays_again()
+    public void death_shows_game_over_once_and_restart_plays_again()
     {
         PlayLevel(1);
         Do("call eagle Damage 100", "wait 2.9");
@@ -160,7 +160,7 @@ public class Jobs : Game
     }
 
     [Fact]
-    public void J10_pause_resume_and_menu()
+    public void pause_resume_and_menu()
     {
         PlayLevel(1);
         Do("axis Vertical 1", "call GUI pause");
@@ -178,7 +178,7 @@ public class Jobs : Game
     }
 
     [Fact]
-    public void J11_minimap_marks_nearby_wanted_animals_and_follows_the_eagle()
+    public void minimap_marks_nearby_wanted_animals_and_follows_the_eagle()
     {
         PlayLevel(3);
         Assert.Equal("Nest rabbit 1 rabbit 2 rabbit 3 boar 1 boar 2 boar 3", Markers());
@@ -193,7 +193,7 @@ public class Jobs : Game
     }
 
     [Fact]
-    public void J12_chase_camera_orbits_on_touch_and_swings_back_behind()
+    public void chase_camera_orbits_on_touch_and_swings_back_behind()
     {
         PlayLevel(1);
         SmoothFollow follow = Obj("Main Camera").GetComponent<SmoothFollow>();
@@ -211,7 +211,7 @@ public class Jobs : Game
     }
 
     [Fact]
-    public void J13_ads_banner_interstitial_and_test_menu()
+    public void ads_banner_interstitial_and_test_menu()
     {
         Adsapi ads = Obj("Adsapi").GetComponent<Adsapi>();
         ads.BannerOnTop = true;
@@ -222,7 +222,7 @@ public class Jobs : Game
     }
 
     [Fact]
-    public void J14_links_open_their_addresses_and_exit_quits()
+    public void links_open_their_addresses_and_exit_quits()
     {
         Do("wait 2.1", "call GUI More", "call GUI Rateus", "call GUI freeDownload https://example.org/game", "call GUI Exit");
         Assert.Contains("OpenURL https://play.google.com/store/apps/developer?id=Example+Games+Studio", output.ToString());
@@ -232,7 +232,7 @@ public class Jobs : Game
     }
 
     [Fact]
-    public void J15_eagle_colour_sets_feather_and_base_textures()
+    public void eagle_colour_sets_feather_and_base_textures()
     {
         Do("call GUI setColor 2");
         Assert.Equal(Gui.birdfeathure[2], Gui.birdMaterial[0].mainTexture);
